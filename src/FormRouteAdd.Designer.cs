@@ -1,0 +1,7 @@
+using System.Windows.Forms;
+namespace SOLBEBEX.Toolbox.RasConnect
+{
+    partial class FormRouteAdd
+    {
+    }
+}
