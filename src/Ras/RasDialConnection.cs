@@ -64,7 +64,7 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
 
         public RasDialConnection(string phoneBookPath, string entryName) : this(phoneBookPath, entryName, null) { }
         public RasDialConnection(RasPhoneBookType phoneBookType, string entryName) : this(phoneBookType, entryName, null) { }
-        public RasDialConnection(string entryName) : this(entryName, null) { }
+        public RasDialConnection(string entryName) : this(entryName, (ISynchronizeInvoke)null) { }
 
         #region Event
         /// <summary>
