@@ -43,8 +43,7 @@ namespace SOLBEBEX.Toolbox.RasConnect
         {
             this.textBoxServer.Enabled = this.radioButtonVpn.Checked;
             this.listBoxEntries.Items.Clear();
-            try { this.listBoxEntries.Items.AddRange(this.Manager.Select(c => c.Name).ToArray()); }
-            catch (Exception ex) { ShowError(ex.Message); }
+            this.listBoxEntries.Items.AddRange(this.Manager.Select(c => c.Name).ToArray());
         }
 
         private void radioButton_CheckedChanged(object sender, EventArgs e)

@@ -215,7 +215,7 @@ namespace DotRas
 
     public class RasDevice
     {
-        public string Name { get; private set; }
+        internal string Name { get; private set; }
         public RasDeviceType DeviceType { get; private set; }
 
         private RasDevice(string name, RasDeviceType deviceType)
