@@ -28,10 +28,10 @@ namespace SOLBEBEX.Toolbox.RasConnect
             }
             else
             {
-                // Signals the running instance. OpenExisting throws if that instance has not
-                // created the semaphore.
-                var semaphore = Semaphore.OpenExisting("SOLBEBEX.Toolbox.RasConnect_Semaphore");
-                semaphore.Release();
+                // Signals the running instance. One still starting has not created the semaphore
+                // yet, and then there is nothing to signal.
+                Semaphore semaphore;
+                if (Semaphore.TryOpenExisting("SOLBEBEX.Toolbox.RasConnect_Semaphore", out semaphore)) semaphore.Release();
             }
         }
     }

@@ -14,14 +14,16 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
         /// </summary>
         public RasEntry Add(string name, bool remoteDefaultGateway = true)
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(PhoneBookPath);
-            // Binds to the first PPPoE device. First throws InvalidOperationException if the
-            // machine has none.
-            var newEntry = RasEntry.CreateBroadbandEntry(name, RasDevice.GetDevices().First(o => o.DeviceType == RasDeviceType.PPPoE), remoteDefaultGateway);
-            RasEntry entry = newEntry;
-            phoneBook.Entries.Add(entry);
-            return entry;
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(PhoneBookPath);
+                // Binds to the first PPPoE device. First throws InvalidOperationException if the
+                // machine has none.
+                var newEntry = RasEntry.CreateBroadbandEntry(name, RasDevice.GetDevices().First(o => o.DeviceType == RasDeviceType.PPPoE), remoteDefaultGateway);
+                RasEntry entry = newEntry;
+                phoneBook.Entries.Add(entry);
+                return entry;
+            }
         }
     }
 }

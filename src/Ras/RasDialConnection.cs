@@ -92,7 +92,9 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
         private void Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
             // Elapsed runs on a pool thread and AutoReset would fire again. Disabling first stops
-            // overlapping checks, and the timer is re-enabled only while still connected.
+            // overlapping checks, and the timer is re-enabled only while still connected. Disconnect
+            // holds the timer's lock until it has cleared the connection, so a tick that saw the
+            // link up cannot restart polling after it.
             timer.Enabled = false;
             if (this.State == RasConnectionState.Disconnected)
             {
@@ -106,7 +108,7 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
                 this.RaiseEvent(StateChanged, new StateChangedEventArgs(RasConnectionState.Disconnected));
                 return;
             }
-            timer.Enabled = true;
+            lock (this.timer) if (this.connection != null) timer.Enabled = true;
         }
 
         private void Dialer_DialCompleted(object sender, DialCompletedEventArgs e)
@@ -144,14 +146,16 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
         }
         public void Dial()
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(this.dialer.PhoneBookPath);
-            // Uses the credentials stored in the phone book. If none are stored, the last
-            // credentials set on the dialer stay in use, which may be null.
-            var credentials = phoneBook.Entries[this.dialer.EntryName].GetCredentials();
-            this.state = RasConnectionState.Disconnected;
-            if (credentials != null) this.dialer.Credentials = credentials;
-            this.rasHandle = this.dialer.DialAsync();
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(this.dialer.PhoneBookPath);
+                // Uses the credentials stored in the phone book. If none are stored, the last
+                // credentials set on the dialer stay in use, which may be null.
+                var credentials = phoneBook.Entries[this.dialer.EntryName].GetCredentials();
+                this.state = RasConnectionState.Disconnected;
+                if (credentials != null) this.dialer.Credentials = credentials;
+                this.rasHandle = this.dialer.DialAsync();
+            }
         }
         #endregion
 
@@ -163,10 +167,11 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
             {
                 return;
             }
+            System.Threading.Monitor.Enter(this.timer);
             try
             {
-                // Polling is stopped first so the timer cannot raise a second Disconnected during
-                // hang-up.
+                // Polling is stopped first, under the timer's lock, so a tick cannot restart it and
+                // raise a second Disconnected after hang-up.
                 this.timer.Enabled = false;
                 if (this.dialer.IsBusy)
                 {
@@ -185,6 +190,7 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
                 this.IPAddress = null;
                 this.ServerIPAddress = null;
                 this.state = RasConnectionState.Disconnected;
+                System.Threading.Monitor.Exit(this.timer);
             }
         }
         #endregion

@@ -29,11 +29,13 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
         {
             get
             {
-                var usersPhoneBook = new RasPhoneBook();
-                usersPhoneBook.Open(this.PhoneBookPath);
-                // Narrows by entry name only. A same-named entry from another phone book also
-                // matches.
-                return RasConnection.GetActiveConnections().Where(c => c.Device.DeviceType == DeciceType && usersPhoneBook.Entries.Contains(c.EntryName));
+                using (var usersPhoneBook = new RasPhoneBook())
+                {
+                    usersPhoneBook.Open(this.PhoneBookPath);
+                    // Narrows by entry name only. A same-named entry from another phone book also
+                    // matches.
+                    return RasConnection.GetActiveConnections().Where(c => c.Device.DeviceType == DeciceType && usersPhoneBook.Entries.Contains(c.EntryName)).ToList();
+                }
             }
         }
         public RasEntry this[string name]
@@ -54,68 +56,82 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
         /// </summary>
         public void SettingDns(string name, IPAddress dnsAddress, IPAddress dnsAddressAlt)
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(this.PhoneBookPath);
-            if (!phoneBook.Entries.Contains(name)) return;
-            var entry = phoneBook.Entries[name];
-            entry.DnsAddress = dnsAddress;
-            entry.DnsAddressAlt = dnsAddressAlt;
-            entry.Update();
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(this.PhoneBookPath);
+                if (!phoneBook.Entries.Contains(name)) return;
+                var entry = phoneBook.Entries[name];
+                entry.DnsAddress = dnsAddress;
+                entry.DnsAddressAlt = dnsAddressAlt;
+                entry.Update();
+            }
         }
 
         public void SettingIp(string name, IPAddress ipAddress)
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(this.PhoneBookPath);
-            if (!phoneBook.Entries.Contains(name)) return;
-            var entry = phoneBook.Entries[name];
-            entry.IPAddress = ipAddress;
-            entry.Update();
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(this.PhoneBookPath);
+                if (!phoneBook.Entries.Contains(name)) return;
+                var entry = phoneBook.Entries[name];
+                entry.IPAddress = ipAddress;
+                entry.Update();
+            }
         }
 
         public void SettingCredentials(string name, NetworkCredential credentials)
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(this.PhoneBookPath);
-            if (!phoneBook.Entries.Contains(name)) return;
-            var entry = phoneBook.Entries[name];
-            // Passing null clears the stored login instead of saving an empty one.
-            if (credentials == null) entry.ClearCredentials();
-            else entry.UpdateCredentials(credentials);
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(this.PhoneBookPath);
+                if (!phoneBook.Entries.Contains(name)) return;
+                var entry = phoneBook.Entries[name];
+                // Passing null clears the stored login instead of saving an empty one.
+                if (credentials == null) entry.ClearCredentials();
+                else entry.UpdateCredentials(credentials);
+            }
         }
 
         public void SettingRemoteDefaultGateway(string name, bool remoteDefaultGateway)
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(this.PhoneBookPath);
-            if (!phoneBook.Entries.Contains(name)) return;
-            var entry = phoneBook.Entries[name];
-            entry.Options.RemoteDefaultGateway = remoteDefaultGateway;
-            entry.Update();
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(this.PhoneBookPath);
+                if (!phoneBook.Entries.Contains(name)) return;
+                var entry = phoneBook.Entries[name];
+                entry.Options.RemoteDefaultGateway = remoteDefaultGateway;
+                entry.Update();
+            }
         }
 
         public void Remove(string name)
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(this.PhoneBookPath);
-            // Removing a missing name is a silent no-op.
-            if (phoneBook.Entries.Contains(name)) phoneBook.Entries.Remove(name);
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(this.PhoneBookPath);
+                // Removing a missing name is a silent no-op.
+                if (phoneBook.Entries.Contains(name)) phoneBook.Entries.Remove(name);
+            }
         }
 
         #region 接口实现
         public IEnumerator<RasEntry> GetEnumerator()
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(this.PhoneBookPath);
-            // The filter is lazy and runs over the phone book opened here. Entries of other device
-            // types are never returned.
-            return phoneBook.Entries.Where(c => c.Device.DeviceType == DeciceType).GetEnumerator();
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(this.PhoneBookPath);
+                // The filter runs here, over the phone book opened here, before it is disposed.
+                // Entries of other device types are never returned.
+                return phoneBook.Entries.Where(c => c.Device.DeviceType == DeciceType).ToList().GetEnumerator();
+            }
         }
         IEnumerator IEnumerable.GetEnumerator()
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(this.PhoneBookPath);
-            return phoneBook.Entries.Where(c => c.Device.DeviceType == DeciceType).GetEnumerator();
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(this.PhoneBookPath);
+                return phoneBook.Entries.Where(c => c.Device.DeviceType == DeciceType).ToList().GetEnumerator();
+            }
         }
         #endregion
     }

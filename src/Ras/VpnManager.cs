@@ -16,26 +16,30 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
         /// </summary>
         public RasEntry Add(string name, string serverAddress, bool remoteDefaultGateway)
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(this.PhoneBookPath);
-            var entry = RasEntry.CreateVpnEntry(name, serverAddress, RasVpnStrategy.Default, RasDevice.GetDevices().First(o => o.DeviceType == RasDeviceType.Vpn));
-            entry.Options.RequireMSChap2 = true;
-            entry.Options.RemoteDefaultGateway = remoteDefaultGateway;
-            phoneBook.Entries.Add(entry);
-            return entry;
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(this.PhoneBookPath);
+                var entry = RasEntry.CreateVpnEntry(name, serverAddress, RasVpnStrategy.Default, RasDevice.GetDevices().First(o => o.DeviceType == RasDeviceType.Vpn));
+                entry.Options.RequireMSChap2 = true;
+                entry.Options.RemoteDefaultGateway = remoteDefaultGateway;
+                phoneBook.Entries.Add(entry);
+                return entry;
+            }
         }
 
         public void Update(string name, string serverAddress, bool remoteDefaultGateway)
         {
-            var phoneBook = new RasPhoneBook();
-            phoneBook.Open(this.PhoneBookPath);
-            if (!phoneBook.Entries.Contains(name)) return;
-            var entry = phoneBook.Entries[name];
-            // For VPN entries, PhoneNumber holds the server address.
-            entry.PhoneNumber = serverAddress;
-            entry.Options.RequireMSChap2 = true;
-            entry.Options.RemoteDefaultGateway = remoteDefaultGateway;
-            entry.Update();
+            using (var phoneBook = new RasPhoneBook())
+            {
+                phoneBook.Open(this.PhoneBookPath);
+                if (!phoneBook.Entries.Contains(name)) return;
+                var entry = phoneBook.Entries[name];
+                // For VPN entries, PhoneNumber holds the server address.
+                entry.PhoneNumber = serverAddress;
+                entry.Options.RequireMSChap2 = true;
+                entry.Options.RemoteDefaultGateway = remoteDefaultGateway;
+                entry.Update();
+            }
         }
     }
 }

@@ -1,9 +1,11 @@
 // Stand-in for DotRas and the Windows Remote Access Service behind it, which these machines lack.
 // The phone book is a real rasphone.pbk file in INI form, one [name] section an entry; the saved
-// login, which Windows keeps elsewhere, is kept in the entry's section too.
+// login, which Windows keeps elsewhere, is kept in the entry's section too. Like the library's, the
+// phone book is a component, to be disposed when done with.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -14,7 +16,7 @@ namespace DotRas
     public enum RasDeviceType { Vpn, PPPoE }
     public enum RasVpnStrategy { Default }
 
-    public class RasPhoneBook
+    public class RasPhoneBook : Component
     {
         public RasEntryCollection Entries { get; private set; }
         internal string Path { get; private set; }
