@@ -18,12 +18,12 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
             get { return RasConnection.GetActiveConnections(); }
         }
 
-        protected RasDeviceType DeciceType { get; private set; }
+        protected RasDeviceType DeviceType { get; private set; }
         public string PhoneBookPath { get; private set; }
         public IEnumerable<RasConnection> AllActiveConnections
         {
             // Covers connections of this device type from any phone book.
-            get { return RasConnection.GetActiveConnections().Where(c => c.Device.DeviceType == DeciceType); }
+            get { return RasConnection.GetActiveConnections().Where(c => c.Device.DeviceType == DeviceType); }
         }
         public IEnumerable<RasConnection> ActiveConnections
         {
@@ -34,7 +34,7 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
                     usersPhoneBook.Open(this.PhoneBookPath);
                     // Narrows by entry name only. A same-named entry from another phone book also
                     // matches.
-                    return RasConnection.GetActiveConnections().Where(c => c.Device.DeviceType == DeciceType && usersPhoneBook.Entries.Contains(c.EntryName)).ToList();
+                    return RasConnection.GetActiveConnections().Where(c => c.Device.DeviceType == DeviceType && usersPhoneBook.Entries.Contains(c.EntryName)).ToList();
                 }
             }
         }
@@ -44,10 +44,10 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
             get { var phoneBook = new RasPhoneBook(); phoneBook.Open(this.PhoneBookPath); return phoneBook.Entries[name]; }
         }
 
-        public RasManager(string phoneBookPath, RasDeviceType deciceType)
+        public RasManager(string phoneBookPath, RasDeviceType deviceType)
         {
             this.PhoneBookPath = phoneBookPath;
-            this.DeciceType = deciceType;
+            this.DeviceType = deviceType;
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
                 phoneBook.Open(this.PhoneBookPath);
                 // The filter runs here, over the phone book opened here, before it is disposed.
                 // Entries of other device types are never returned.
-                return phoneBook.Entries.Where(c => c.Device.DeviceType == DeciceType).ToList().GetEnumerator();
+                return phoneBook.Entries.Where(c => c.Device.DeviceType == DeviceType).ToList().GetEnumerator();
             }
         }
         IEnumerator IEnumerable.GetEnumerator()
@@ -130,7 +130,7 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
             using (var phoneBook = new RasPhoneBook())
             {
                 phoneBook.Open(this.PhoneBookPath);
-                return phoneBook.Entries.Where(c => c.Device.DeviceType == DeciceType).ToList().GetEnumerator();
+                return phoneBook.Entries.Where(c => c.Device.DeviceType == DeviceType).ToList().GetEnumerator();
             }
         }
         #endregion
