@@ -134,7 +134,7 @@ namespace SOLBEBEX.Toolbox.RasConnect
 
         private void buttonRouteAdd_Click(object sender, EventArgs e)
         {
-            IPAddress desk, mask;
+            IPAddress destination, mask;
             if (this.EntryName == null || !this.connections.ContainsKey(this.EntryName) || this.connections[this.EntryName].State != RasConnectionState.Connected)
             {
                 ShowError("请先连接");
@@ -142,11 +142,11 @@ namespace SOLBEBEX.Toolbox.RasConnect
             }
             using (var form = new FormRouteAdd())
             {
-                if (form.Show(out desk, out mask) != DialogResult.OK) return;
+                if (form.Show(out destination, out mask) != DialogResult.OK) return;
             }
             try
             {
-                if (!Kernel.Instance.AddRoute(desk, mask, this.connections[this.EntryName].IPAddress)) ShowError("添加路由失败");
+                if (!Kernel.Instance.AddRoute(destination, mask, this.connections[this.EntryName].IPAddress)) ShowError("添加路由失败");
             }
             catch (Exception ex) { ShowError(ex.Message); }
         }

@@ -12,14 +12,14 @@ namespace SOLBEBEX.Toolbox.RasConnect
             result = DialogResult.Cancel;
             this.InitializeComponent();
         }
-        public DialogResult Show(out IPAddress desk,out IPAddress mask)
+        public DialogResult Show(out IPAddress destination,out IPAddress mask)
         {
             // ShowDialog blocks until one of the buttons closes the form, so the fields read below
             // already hold the user's input.
             this.ShowDialog();
             // If the dialog is cancelled, these may be null, so check the return value before
             // using them.
-            desk = this.desk;
+            destination = this.destination;
             mask = this.mask;
             return result;
         }
@@ -28,7 +28,7 @@ namespace SOLBEBEX.Toolbox.RasConnect
             // Both addresses must parse. On failure the dialog stays open and result is unchanged.
             try
             {
-                desk = IPAddress.Parse(textBoxDesk.Text);
+                destination = IPAddress.Parse(textBoxDestination.Text);
                 mask = IPAddress.Parse(textBoxMask.Text);
             }
             catch { MessageBox.Show("请输入正确IP地址", "操作失败", MessageBoxButtons.OK, MessageBoxIcon.Exclamation); return; }
@@ -55,7 +55,7 @@ namespace SOLBEBEX.Toolbox.RasConnect
         private void InitializeComponent()
         {
             this.label1 = new System.Windows.Forms.Label();
-            this.textBoxDesk = new System.Windows.Forms.TextBox();
+            this.textBoxDestination = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
             this.textBoxMask = new System.Windows.Forms.TextBox();
             this.buttonEnter = new System.Windows.Forms.Button();
@@ -71,12 +71,12 @@ namespace SOLBEBEX.Toolbox.RasConnect
             this.label1.TabIndex = 0;
             this.label1.Text = "Desk";
             // 
-            // textBoxDesk
+            // textBoxDestination
             // 
-            this.textBoxDesk.Location = new System.Drawing.Point(47, 12);
-            this.textBoxDesk.Name = "textBoxDesk";
-            this.textBoxDesk.Size = new System.Drawing.Size(100, 21);
-            this.textBoxDesk.TabIndex = 1;
+            this.textBoxDestination.Location = new System.Drawing.Point(47, 12);
+            this.textBoxDestination.Name = "textBoxDestination";
+            this.textBoxDestination.Size = new System.Drawing.Size(100, 21);
+            this.textBoxDestination.TabIndex = 1;
             // 
             // label2
             // 
@@ -126,7 +126,7 @@ namespace SOLBEBEX.Toolbox.RasConnect
             this.Controls.Add(this.buttonEnter);
             this.Controls.Add(this.textBoxMask);
             this.Controls.Add(this.label2);
-            this.Controls.Add(this.textBoxDesk);
+            this.Controls.Add(this.textBoxDestination);
             this.Controls.Add(this.label1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "FormRouteAdd";
@@ -138,11 +138,11 @@ namespace SOLBEBEX.Toolbox.RasConnect
         }
 
         private DialogResult result;
-        private IPAddress desk;
+        private IPAddress destination;
         private IPAddress mask;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.TextBox textBoxDesk;
+        private System.Windows.Forms.TextBox textBoxDestination;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.TextBox textBoxMask;
         private System.Windows.Forms.Button buttonEnter;

@@ -50,9 +50,9 @@ namespace SOLBEBEX.Toolbox.RasConnect.Component
         /// <summary>
         /// Runs the system's route command and returns whether it succeeded.
         /// </summary>
-        public bool AddRoute(IPAddress desk, IPAddress mask, IPAddress gateway)
+        public bool AddRoute(IPAddress destination, IPAddress mask, IPAddress gateway)
         {
-            var startInfo = new ProcessStartInfo("route", string.Format("ADD {0} MASK {1} {2}", desk, mask, gateway));
+            var startInfo = new ProcessStartInfo("route", string.Format("ADD {0} MASK {1} {2}", destination, mask, gateway));
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;
             using (var process = Process.Start(startInfo))

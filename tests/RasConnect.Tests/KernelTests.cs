@@ -34,15 +34,15 @@ namespace SOLBEBEX.Toolbox.RasConnect.Tests
         [InlineData("buttonCancel", DialogResult.Cancel)]
         public void FormRouteAddReturnsWhatWasChosen(string button, DialogResult expected)
         {
-            IPAddress desk, mask;
+            IPAddress destination, mask;
             var form = new FormRouteAdd();
             form.Shown += (s, e) =>
             {
-                form.Controls["textBoxDesk"].Text = "10.8.0.0";
+                form.Controls["textBoxDestination"].Text = "10.8.0.0";
                 form.Controls["textBoxMask"].Text = "255.255.0.0";
                 ((Button)form.Controls[button]).PerformClick();
             };
-            Assert.Equal(expected, form.Show(out desk, out mask));
+            Assert.Equal(expected, form.Show(out destination, out mask));
             if (expected == DialogResult.OK) Assert.Equal(IPAddress.Parse("255.255.0.0"), mask);
         }
     }
