@@ -41,7 +41,7 @@ namespace SOLBEBEX.Toolbox.RasConnect
             this.label1.TabIndex = 0;
             this.label1.Text = "启动中，请稍后";
             // 
-            // FormMain
+            // FormStarting
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -50,10 +50,10 @@ namespace SOLBEBEX.Toolbox.RasConnect
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "FormMain";
+            this.Name = "FormStarting";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Ras连接";
-            this.Load += new System.EventHandler(this.FormMain_Load);
+            this.Load += new System.EventHandler(this.FormStarting_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -12,7 +12,7 @@ namespace SOLBEBEX.Toolbox.RasConnect
             InitializeComponent();
         }
 
-        private async void FormMain_Load(object sender, EventArgs e)
+        private async void FormStarting_Load(object sender, EventArgs e)
         {
             // Builds Kernel.Instance on a worker thread so the splash keeps painting. The await
             // resumes on the UI thread, where the forms below must be created.
