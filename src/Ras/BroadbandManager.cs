@@ -19,8 +19,7 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
                 phoneBook.Open(PhoneBookPath);
                 // Binds to the first PPPoE device. First throws InvalidOperationException if the
                 // machine has none.
-                var newEntry = RasEntry.CreateBroadbandEntry(name, RasDevice.GetDevices().First(o => o.DeviceType == RasDeviceType.PPPoE), remoteDefaultGateway);
-                RasEntry entry = newEntry;
+                var entry = RasEntry.CreateBroadbandEntry(name, RasDevice.GetDevices().First(o => o.DeviceType == RasDeviceType.PPPoE), remoteDefaultGateway);
                 phoneBook.Entries.Add(entry);
                 return entry;
             }

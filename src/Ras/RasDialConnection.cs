@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Timers;
 
-#pragma warning disable 67
 namespace SOLBEBEX.Toolbox.RasConnect.Ras
 {
     /// <summary>
@@ -204,4 +203,3 @@ namespace SOLBEBEX.Toolbox.RasConnect.Ras
         #endregion
     }
 }
-#pragma warning restore 67
